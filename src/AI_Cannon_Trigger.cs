@@ -1,0 +1,26 @@
+using System;
+
+[System.Serializable]
+public class AI_Cannon_Trigger : UnityEngine.MonoBehaviour {
+	private Main sceneManager;
+
+	public virtual void  Awake (){
+		sceneManager = UnityEngine.GameObject.Find("/_Manager").GetComponent("Main") as Main;
+	}
+	
+	public virtual void  OnTriggerEnter ( UnityEngine.Collider other  ){
+		if (other.tag == "Player")
+		{
+			Ship player = sceneManager.FindPlayer(other.gameObject);
+			player.SetShouldFire(true);
+		}
+	}
+	
+	public virtual void  OnTriggerExit ( UnityEngine.Collider other  ){
+		if (other.tag == "Player")
+		{
+			Ship player = sceneManager.FindPlayer(other.gameObject);
+			player.SetShouldFire(false);
+		}
+	}
+}

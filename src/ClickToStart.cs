@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class ClickToStart : MonoBehaviour
+{
+	public ClickToStart()
+	{
+
+	}
+
+	/// <summary>
+	/// NGUI sends OnClick to this object. This loads the scene at build index 1.
+	/// </summary>
+	public void OnClick()
+	{
+		Application.LoadLevel( 1 );
+	}
+
+	public void Main()
+	{
+
+	}
+}

@@ -1,0 +1,45 @@
+using System;
+using UnityEngine;
+
+// 
+// Creates small wake behind the boat. Default setting is for the
+// particles to rotate 180 degrees.
+// 
+
+[System.Serializable]
+public class MakeWake : MonoBehaviour
+{
+	public GameObject wake;
+	/// <summary>
+	/// Absolute game time of the next wake. The first wake appears after 1 second.
+	/// </summary>
+	public float wakeTimer;
+
+	public MakeWake()
+	{
+		wakeTimer = 1;
+	}
+
+	public void Update()
+	{
+
+		if( Time.time > wakeTimer )
+		{
+			var newWake = (GameObject)UnityEngine.Object.Instantiate( wake, transform.position, transform.rotation );
+			// Yaw is turned 180 degrees so the wake faces backwards from the boat.
+			var ea = (newWake.transform.eulerAngles.y + 180);
+			var vect = newWake.transform.eulerAngles;
+			vect.y = ea;
+			newWake.transform.eulerAngles = vect;
+			// This steps by a fixed 0.07 s, about 14 wakes per second, with at most one per frame.
+			// Below that frame rate it falls behind and spawns every frame.
+			wakeTimer += 0.07f;
+		}
+
+	}
+
+	public void Main()
+	{
+		
+	}
+}
