@@ -7,7 +7,7 @@ using UnityEngine;
 [Serializable]
 public class Intro
 {
-	e					sceneManager;
+	Main				sceneManager;
 	GameObject			introGroup;
 	
 	UILabel				countDownLabel;
@@ -16,7 +16,7 @@ public class Intro
 	
 	bool showLabel = true;
 	
-	public virtual void Start (e newSceneManager)
+	public virtual void Start (Main newSceneManager)
 	{
 		sceneManager = newSceneManager;
 		countDownLabel = (UILabel) GameObject.Find("/NGUI/Camera/Anchor/Panel/Intro/Countdown").GetComponent(typeof(UILabel));

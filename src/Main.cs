@@ -11,7 +11,7 @@ public enum GamePhase
 /// <summary>
 /// Runs the active phase each frame; while paused, no phase is updated.
 /// </summary>
-public class e : MonoBehaviour
+public class Main : MonoBehaviour
 {
 	
 	private GamePhase gamePhase = GamePhase.Intro;
@@ -91,10 +91,6 @@ public class e : MonoBehaviour
 	}
 	
 	public void PlaySound( string newSound)
-	{
-	}
-	
-	void Main()
 	{
 	}
 }

@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class NGUI_Handler : MonoBehaviour
 {
-	private e main;
+	private Main main;
 	
 	public void Start()
 	{
 		// Needs a root object named _Manager carrying a component found by the name Main.
-		main = (e) GameObject.Find("/_Manager").GetComponent("Main");
+		main = (Main) GameObject.Find("/_Manager").GetComponent("Main");
 	}
 	
 	public void Update()
