@@ -8,6 +8,7 @@ public static class Levels
 	public static void Register()
 	{
 		Engine.levels[0] = MainMenu;
+		Engine.levels[1] = Race;
 	}
 
 	// Level 0: the main menu.
@@ -17,6 +18,79 @@ public static class Levels
 		foreach (string button in new[] { "Main_Menu/Start_Button", "Main_Menu/Exit_Button", "Main_Menu/About_Button", "About/About_No" })
 			Make("NGUI/Camera/Anchor/Panel/" + button, typeof(Main_Menu_NGUI_Buttons));
 		Make("Click_To_Start", typeof(Collider), typeof(ClickToStart));
+	}
+
+	// Level 1: the race.
+	static void Race()
+	{
+		const string panel = "NGUI/Camera/Anchor/Panel/";
+		GameObject manager = Make("_Manager", typeof(Main), typeof(Prefab_Index), typeof(Save), typeof(NGUI_Handler));
+		Make("_Manager/Outro Sound", typeof(AudioSource));
+		Make("_Manager/Music Loop", typeof(AudioSource)).audio.clip = Clip("music loop");
+		Prefab_Index index = manager.GetComponent<Prefab_Index>();
+		index.audioClip = new[] { Clip("cannon boom"), Clip("unused"), Clip("rum boost"), Clip("pickup"), Clip("first place"), Clip("other place") };
+		index.shipMesh = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+			index.shipMesh[i] = Engine.Prefab(Make("Ship_Mesh_" + i, typeof(Animation)));
+
+		GameObject capsule = Make("Player/Character_Capsule", typeof(CharacterController), typeof(AudioSource));
+		capsule.tag = "Player";
+		Make("Player/Character_Capsule/Camera", typeof(Camera), typeof(EnableCameraOnStart)).camera.enabled = false;
+		Make("Player/Character_Capsule/Particle System", typeof(ParticleSystem));
+		Make("Player/Character_Capsule/Wake Emitter", typeof(ParticleSystem));
+		Make("Player/Character_Capsule/Daze", typeof(ParticleEmitter));
+		Make("Player/Character_Capsule/AITargetCenter");
+		manager.GetComponent<Main>().race.playerPrefab = Engine.Prefab(capsule.transform.parent.gameObject);
+
+		Place(Make("Water"), 0, 4, 0);
+		Make("Terrain", typeof(Collider));
+		Place(Make("Player_Cannonball", typeof(Damage), typeof(Rigidbody), typeof(Collider)), 0, -50, 0);
+
+		Make("NGUI/Camera", typeof(Camera));
+		foreach (string label in new[] { "Current_Lap_Label", "Current_Lap_Time_Label", "Total_Race_Time_Label", "Best_Lap_Time_Label", "Leader_Label" })
+			Make(panel + "HUD_Labels/" + label, typeof(UILabel));
+		foreach (string widget in new[] { "RumMeter", "BottlePlane", "CannonPlane" })
+			Make(panel + "Item_GUI/" + widget, typeof(UIWidget));
+		foreach (string item in new[] { "GUIBottle", "GUICannon", "Ammo/Ball_1", "Ammo/Ball_2", "Ammo/Ball_3" })
+			Make(panel + "Item_GUI/" + item);
+		Make(panel + "Intro/Countdown", typeof(UILabel));
+		foreach (string label in new[] { "Total", "Total_Text", "Rank", "Lap 0", "Lap 1", "Lap 2", "Lap 0_Text", "Lap 1_Text", "Lap 2_Text" })
+			Make(panel + "Outro/" + label, typeof(UILabel));
+		((UILabel)Make(panel + "Outro/Total_Text").GetComponent("UILabel")).text = "Total: ";
+		foreach (string button in new[] { "Outro/Start_Button", "Outro/Exit_Button", "PauseMenu/Pause_Menu/Restart_Button", "PauseMenu/Pause_Menu/MainMenu_Button",
+			"PauseMenu/Restart_Menu/Restart_Yes", "PauseMenu/Restart_Menu/Restart_No", "PauseMenu/MainMenu_Menu/MainMenu_Yes", "PauseMenu/MainMenu_Menu/MainMenu_No",
+			"Pause_Button", "Item_Button" })
+			Make(panel + button, typeof(NGUI_Buttons));
+		Make(panel + "PauseMenu/FadePlane", typeof(UIWidget));
+		Make(panel + "PauseMenu/WoodBox", typeof(UIWidget));
+
+		for (int i = 1; i <= 4; i++)
+		{
+			Checkpoint checkpoint = Place(Make(i < 4 ? "Checkpoint_" + i : "Finish", typeof(Collider), typeof(Checkpoint)), 0, 4, 0).GetComponent<Checkpoint>();
+			checkpoint.checkPointNumber = i;
+			checkpoint.finishLine = i == 4;
+		}
+		Place(Make("Checkpoint_1"), 442, 4, 378);
+		Place(Make("Checkpoint_2"), 230, 4, 430);
+		Place(Make("Checkpoint_3"), 149, 4, 168);
+		Place(Make("Finish"), 436, 4, 311);
+		Place(Make("AI_Lap_Trigger_Start", typeof(Collider), typeof(AI_Lap_Trigger)), 425, 4, 335).GetComponent<AI_Lap_Trigger>().triggerBehindFinish = false;
+		Place(Make("AI_Lap_Trigger", typeof(Collider), typeof(AI_Lap_Trigger)), 436, 4, 300);
+		// Hides waypoints 3 and 4 of AI.targets from a ship at the start.
+		GameObject barrier = Place(Make("AI_Barrier", typeof(Collider)), 431, 4, 345);
+		barrier.layer = 9;
+		barrier.GetComponent<Collider>().size = new Vector3(6, 4, 2);
+	}
+
+	static AudioClip Clip(string name)
+	{
+		return new AudioClip { name = name };
+	}
+
+	static GameObject Place(GameObject g, float x, float y, float z)
+	{
+		g.transform.position = new Vector3(x, y, z);
+		return g;
 	}
 
 	// Finds or makes the object at path, its parents included, and adds the components.

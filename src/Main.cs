@@ -33,6 +33,8 @@ public class Main : MonoBehaviour
 		}
 		if (PlayerPrefs.GetInt("PlayMusic", 1) != 0)
 		{	
+			musicLoop = (AudioSource) GameObject.Find("/_Manager/Music Loop").GetComponent(typeof(AudioSource));
+			musicLoop.Play();
 		}
 		SetGamePhase(GamePhase.Intro);
 	}
@@ -92,5 +94,6 @@ public class Main : MonoBehaviour
 	
 	public void PlaySound( string newSound)
 	{
+		((AudioSource) GameObject.Find("/_Manager/" + newSound).GetComponent(typeof(AudioSource))).Play();
 	}
 }

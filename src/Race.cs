@@ -328,7 +328,7 @@ public class Race {
 		float seconds = lapTime[newPlayer,newLap];
 		float min = UnityEngine.Mathf.Floor(seconds/60);
 		float sec = UnityEngine.Mathf.Floor(lapTime[newPlayer,newLap]*100)/100 % 60;
-		if (sec > 9)
+		if (sec >= 10)
 			return heading + min + ":" + sec;
 		
 		return heading + min + ":0" + sec;
@@ -340,7 +340,7 @@ public class Race {
 		// The value is truncated to hundredths before the remainder by 60, so the minutes and
 		// seconds agree with each other.
 		float sec = UnityEngine.Mathf.Floor(raceTime*100)/100 % 60;
-		if (sec > 9)
+		if (sec >= 10)
 			return heading + min + ":" + sec;
 		
 		return heading + min + ":0" + sec;
