@@ -30,8 +30,12 @@ public static class Levels
 		Prefab_Index index = manager.GetComponent<Prefab_Index>();
 		index.audioClip = new[] { Clip("cannon boom"), Clip("unused"), Clip("rum boost"), Clip("pickup"), Clip("first place"), Clip("other place") };
 		index.shipMesh = new GameObject[4];
+		GameObject wake = Engine.Prefab(Make("Wake", typeof(DestroyAfterDelay)));
 		for (int i = 0; i < 4; i++)
-			index.shipMesh[i] = Engine.Prefab(Make("Ship_Mesh_" + i, typeof(Animation)));
+		{
+			index.shipMesh[i] = Engine.Prefab(Make("Ship_Mesh_" + i, typeof(Animation), typeof(MakeWake)));
+			index.shipMesh[i].GetComponent<MakeWake>().wake = wake;
+		}
 
 		GameObject capsule = Make("Player/Character_Capsule", typeof(CharacterController), typeof(AudioSource));
 		capsule.tag = "Player";
@@ -80,6 +84,30 @@ public static class Levels
 		GameObject barrier = Place(Make("AI_Barrier", typeof(Collider)), 431, 4, 345);
 		barrier.layer = 9;
 		barrier.GetComponent<Collider>().size = new Vector3(6, 4, 2);
+		Place(Make("Rocks", typeof(Collider)), 300, 4, 200).layer = 9;
+
+		PickupSpawnPoint spawnPoint = Place(Make("PickupSpawnPoint", typeof(PickupSpawnPoint)), 422, 4, 340).GetComponent<PickupSpawnPoint>();
+		spawnPoint.prefab = Engine.Prefab(Make("Cannon_Pickup", typeof(CannonPickup), typeof(Collider)));
+		spawnPoint.prefab2 = Engine.Prefab(Make("Rum_Pickup", typeof(RumPickup), typeof(Collider)));
+		Place(Make("BoostTrigger", typeof(BoostTrigger), typeof(AudioSource), typeof(Collider)), 440, 4, 390).audio.clip = Clip("boost pad");
+		Place(Make("AI_Boost_Trigger", typeof(AI_Boost_Trigger), typeof(Collider)), 426, 4, 444);
+		Place(Make("AI_Cannon_Trigger", typeof(AI_Cannon_Trigger), typeof(Collider)), 320, 4, 460);
+		Place(Make("WhirlPool", typeof(WhirlPool)), 206, 4, 411);
+		Make("WhirlPool/Shark", typeof(Shark), typeof(AudioSource), typeof(Collider)).audio.clip = Clip("shark");
+		Place(Make("SharkFin", typeof(Damage), typeof(Collider)), 150, 4, 360);
+		Make("Cannon_Group/cannon_low", typeof(Animation));
+		Make("Cannon_Group/Particle System", typeof(ParticleSystem));
+		Make("Cannon_Group/Cannon_Base", typeof(Animation));
+		GameObject cannon = Make("Cannon_Group/Cannon_Base/Cannon_Trigger", typeof(Cannon), typeof(Renderer), typeof(AudioSource), typeof(Collider));
+		cannon.audio.clip = Clip("scenery cannon");
+		cannon.GetComponent<Cannon>().fireAnim = Make("Cannon_Group/Cannon_Base").animation;
+		Place(Make("Cannon_Group"), 230, 4, 230);
+
+		// The map's corners, seen by the GUI camera: NW straight ahead, SE low and right.
+		TrackCamera map = Make("Track_Camera", typeof(Camera), typeof(TrackCamera)).GetComponent<TrackCamera>();
+		map.nwCorner = Place(Make(panel + "Map_NW"), 0, 0, 10).transform;
+		map.seCorner = Place(Make(panel + "Map_SE"), 2, -3.4641f, 10).transform;
+		map.guiCamera = Make("NGUI/Camera").camera;
 	}
 
 	static AudioClip Clip(string name)

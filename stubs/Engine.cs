@@ -41,9 +41,8 @@ namespace UnityEngine
 
 		static void Load(int level)
 		{
-			foreach (GameObject g in Scene)
-				g.destroyed = true;
-			Scene.Clear();
+			foreach (GameObject g in Scene.ToArray())
+				Remove(g);
 			invokes.Clear();
 			doomed.Clear();
 			levelToLoad = -1;
@@ -163,6 +162,8 @@ namespace UnityEngine
 			Scene.Remove(g);
 			g.inScene = false;
 			g.destroyed = true;
+			foreach (Component component in g.components)
+				component.destroyed = true;
 		}
 
 		internal static void Awake(Component component)
