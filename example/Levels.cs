@@ -9,6 +9,7 @@ public static class Levels
 	{
 		Engine.levels[0] = MainMenu;
 		Engine.levels[1] = Race;
+		Engine.levels[2] = TwoPlayers;
 	}
 
 	// Level 0: the main menu.
@@ -108,6 +109,49 @@ public static class Levels
 		map.nwCorner = Place(Make(panel + "Map_NW"), 0, 0, 10).transform;
 		map.seCorner = Place(Make(panel + "Map_SE"), 2, -3.4641f, 10).transform;
 		map.guiCamera = Make("NGUI/Camera").camera;
+	}
+
+	// Level 2: two players, each with a boat and half the screen.
+	static void TwoPlayers()
+	{
+		for (int i = 1; i <= 2; i++)
+		{
+			GameObject boat = Place(Make("Boat_" + i, typeof(Collider), typeof(AudioSource), typeof(Animation), typeof(PlayerStatus)), i * 20, 0, 0);
+			boat.tag = "Player";
+			boat.audio.clip = Clip("sinking");
+			PlayerStatus status = boat.GetComponent<PlayerStatus>();
+			status.fire = Make("Boat_" + i + "/Fire", typeof(ParticleEmitter)).GetComponent<ParticleEmitter>();
+			status.sinking = boat.animation;
+			status.healthPos = new Vector2(i * 500 - 490, 10);
+			status.pointsPos = new Vector2(i * 500 - 490, 25);
+			Camera camera = Make("Camera_" + i, typeof(Camera), typeof(EnableCameraOnStart)).camera;
+			camera.enabled = false;
+			camera.rect = new Rect(i * 0.5f - 0.5f, 0, 0.5f, 1);
+			camera.fieldOfView = 40;
+			Pickup coin = Place(Make("Coin_" + i, typeof(Collider), typeof(AudioSource), typeof(Pickup)), i * 20, 0, 10).GetComponent<Pickup>();
+			coin.gameObject.tag = "5_Points";
+			coin.audio.clip = coin.coins = Clip("coins");
+			coin.child1 = Make("Coin_" + i + "/Coin_Top");
+			coin.child2 = Make("Coin_" + i + "/Coin_Sparkle");
+		}
+		Make("Camera_1").tag = "MainCamera";
+		PlayerSelect select = Make("PlayerSelect", typeof(PlayerSelect)).GetComponent<PlayerSelect>();
+		select.player1 = Make("Boat_1");
+		select.camera1 = Make("Camera_1");
+		select.player2 = Make("Boat_2");
+		select.camera2 = Make("Camera_2");
+
+		// The missile flies along the row of targets; the wall hides Target_3 from the start.
+		Seek missile = Make("Missile", typeof(CharacterController), typeof(Seek)).GetComponent<Seek>();
+		missile.targets = new[] { Place(Make("Target_1"), 0, 0, 10), Place(Make("Target_2"), 10, 0, 20), Place(Make("Target_3"), 0, 0, 30) };
+		GameObject wall = Place(Make("Wall", typeof(Collider)), 0, 0, 25);
+		wall.layer = 8;
+		wall.GetComponent<Collider>().size = new Vector3(4, 4, 1);
+
+		TimedObjectDestructor splash = Make("Splash", typeof(TimedObjectDestructor)).GetComponent<TimedObjectDestructor>();
+		splash.detachChildren = true;
+		Make("Splash/Drop_1");
+		Make("Splash/Drop_2");
 	}
 
 	static AudioClip Clip(string name)
