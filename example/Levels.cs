@@ -18,7 +18,7 @@ public static class Levels
 		Make("_Manager", typeof(Main_Menu_Handler));
 		foreach (string button in new[] { "Main_Menu/Start_Button", "Main_Menu/Exit_Button", "Main_Menu/About_Button", "About/About_No" })
 			Make("NGUI/Camera/Anchor/Panel/" + button, typeof(Main_Menu_NGUI_Buttons));
-		Make("Click_To_Start", typeof(Collider), typeof(ClickToStart));
+		Make("Click_To_Start", typeof(ClickToStart));
 	}
 
 	// Level 1: the race.

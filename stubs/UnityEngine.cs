@@ -278,11 +278,9 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool isPlaying;
 
 		public void Play()
 		{
-			isPlaying = true;
 			Console.WriteLine("[audio] " + (clip == null ? "" : clip.name));
 		}
 	}
@@ -312,7 +310,6 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point;
 	}
 
 	public static class Physics
@@ -345,10 +342,7 @@ namespace UnityEngine
 					exit = Math.Min(exit, Math.Max(t1, t2));
 				}
 				if (enter <= exit)
-				{
-					hitInfo.point = start + (end - start) * enter;
 					return true;
-				}
 			}
 			return false;
 		}
