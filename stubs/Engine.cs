@@ -232,7 +232,7 @@ namespace UnityEngine
 		static void Send(string message)
 		{
 			foreach (MonoBehaviour behaviour in Behaviours())
-				if (behaviour.started && behaviour.gameObject.inScene)
+				if (behaviour.started)
 					Call(behaviour, message, null);
 		}
 
