@@ -42,15 +42,18 @@ public static class Program
 			Engine.touch = words.Length > 2 ? new Vector2(Number(words[1]), Number(words[2])) : (Vector2?)null;
 		else if (command == "click")
 			Engine.Frame(() => first.SendMessage("OnClick"));
-		else if ((command == "enter" || command == "exit") && !Engine.Contact(first, second, command == "enter"))
-			Console.WriteLine("no contact: " + words[1] + " or " + words[2] + " has no enabled collider");
+		else if (command == "enter" || command == "exit")
+		{
+			if (!Engine.Contact(first, second, command == "enter"))
+				Console.WriteLine("no contact: " + words[1] + " or " + words[2] + " has no enabled collider");
+		}
 		else if (command == "send")
 			Engine.Frame(() => first.SendMessage(words[2], words.Length > 3 ? (object)int.Parse(words[3]) : null));
 		else if (command == "show")
 			Show(words.Skip(1));
 		else if (command == "quit")
 			Engine.quit = true;
-		else if (!new[] { "", "enter", "exit" }.Contains(command))
+		else if (command != "")
 			Console.WriteLine("unknown command: " + command);
 		return !Engine.quit;
 	}
