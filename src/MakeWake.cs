@@ -31,9 +31,8 @@ public class MakeWake : MonoBehaviour
 			var vect = newWake.transform.eulerAngles;
 			vect.y = ea;
 			newWake.transform.eulerAngles = vect;
-			// This steps by a fixed 0.07 s, about 14 wakes per second, with at most one per frame.
-			// Below that frame rate it falls behind and spawns every frame.
-			wakeTimer += 0.07f;
+			// The next wake comes 0.07 s after this one, about 14 wakes per second at most.
+			wakeTimer = Time.time + 0.07f;
 		}
 
 	}

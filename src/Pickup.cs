@@ -20,14 +20,15 @@ public class Pickup : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only the two visual children are destroyed. This object stays, so its AudioSource is not cut
-	/// off.
+	/// The two visual children are destroyed at once. This object stays until its sound has
+	/// played, so its AudioSource is not cut off.
 	/// </summary>
 	public void Activate()
 	{
 		audio.Play();
 		UnityEngine.Object.Destroy( child1 );
 		UnityEngine.Object.Destroy( child2 );
+		UnityEngine.Object.Destroy( gameObject, audio.clip.length );
 	}
 
 	public void Main()

@@ -260,11 +260,11 @@ public class Ship {
 	// Rotate transform to match the mesh's rotation
 	public virtual void  RotateToMesh (){
 		// The 3-degree band stops the left and right animations from flickering when the headings
-		// nearly match.
-		if (!(transform.eulerAngles.y <= shipMesh.transform.eulerAngles.y + 3) && animationDirection != -1) {
+		// nearly match. DeltaAngle measures across the 0/360 wrap.
+		if (!(UnityEngine.Mathf.DeltaAngle(shipMesh.transform.eulerAngles.y,transform.eulerAngles.y) <= 3) && animationDirection != -1) {
 			animationDirection = -1;
 			shipMesh.animation.Blend("left");
-		} else if (!(transform.eulerAngles.y >= shipMesh.transform.eulerAngles.y - 3) && animationDirection != 1) {
+		} else if (!(UnityEngine.Mathf.DeltaAngle(shipMesh.transform.eulerAngles.y,transform.eulerAngles.y) >= -3) && animationDirection != 1) {
 			animationDirection = 1;
 			shipMesh.animation.Blend("right");
 		}

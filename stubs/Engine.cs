@@ -187,7 +187,12 @@ namespace UnityEngine
 
 		internal static void Invoke(MonoBehaviour target, string methodName, float time)
 		{
-			invokes.Add(new KeyValuePair<float, Action>(Time.time + time, () => Call(target, methodName, null)));
+			After(time, () => Call(target, methodName, null));
+		}
+
+		internal static void After(float time, Action action)
+		{
+			invokes.Add(new KeyValuePair<float, Action>(Time.time + time, action));
 		}
 
 		internal static float Axis(Dictionary<string, float> held, string axisName)

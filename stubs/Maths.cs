@@ -149,7 +149,7 @@ namespace UnityEngine
 			return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
 		}
 
-		static float DeltaAngle(float current, float target)
+		public static float DeltaAngle(float current, float target)
 		{
 			float delta = (target - current) % 360;
 			if (delta < 0) delta += 360;

@@ -35,6 +35,7 @@ namespace UnityEngine
 		}
 
 		public static void Destroy(Object obj) { Engine.Destroy((GameObject)obj); }
+		public static void Destroy(Object obj, float t) { Engine.After(t, () => Destroy(obj)); }
 		public static void DestroyObject(Object obj) { Destroy(obj); }
 	}
 
@@ -273,6 +274,8 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
+		// Every stand-in clip is a second of silence.
+		public float length = 1;
 	}
 
 	public class AudioSource : Behaviour

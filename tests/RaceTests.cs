@@ -66,6 +66,9 @@ public class RaceTests
 		float turned = Yaw(Player0);
 		Play.Run("frames 5");
 		Assert.True(Yaw(Player0) > turned);
+		// Steered back right, the mesh leads the ship across north by more than 3 degrees.
+		Play.Open(1, "frames 200", "axis Horizontal -1", "frames 6", "axis Horizontal 1", "frames 8");
+		Assert.Equal("right", Play.Find(Player0 + "/Ship_Mesh_0(Clone)").animation.clip);
 
 		Play.Open(1, "frames 200", "axis Vertical -1");
 		start = Play.Find(Player0).transform.position;
@@ -92,6 +95,12 @@ public class RaceTests
 		Play.Find("AI_Barrier").GetComponent<Collider>().enabled = false;
 		Play.Run("enter AI_Lap_Trigger_Start " + Player1, "frames 1");
 		Assert.InRange(Yaw(Player1 + "/AITargetCenter"), 5, 9);
+		// Heading 340 with the target at 10 across north: the ship turns right.
+		Play.Open(1, "frames 151");
+		Play.Find(Player1).transform.position = new Vector3(444.19f, 4, 350.9f);
+		Play.Find(Player1).transform.rotation = Quaternion.Euler(0, 340, 0);
+		Play.Run("frames 1");
+		Assert.Equal("right", Play.Find(Player1 + "/Ship_Mesh_1(Clone)").animation.clip);
 	}
 
 	[Fact]
@@ -170,6 +179,8 @@ public class RaceTests
 		race.raceTime = 10;
 		Assert.Equal("Time: 0:10", race.GetFormattedRaceTime("Time: "));
 		Assert.Equal("0:10.25", race.GetFormattedLapTime("", 0, 0));
+		race.lapTime[0, 0] = 9.5f;
+		Assert.Equal("0:09.5", race.GetFormattedLapTime("", 0, 0));
 		Assert.Equal("1:15.45", race.GetFormattedLapTime("", 0, 1));
 	}
 }

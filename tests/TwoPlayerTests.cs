@@ -31,6 +31,9 @@ public class TwoPlayerTests
 		Assert.NotNull(GameObject.Find("Coin_1"));
 		Assert.Null(Play.Find("Coin_1/Coin_Top"));
 		Assert.Null(Play.Find("Coin_1/Coin_Sparkle"));
+		// Once its sound has played, the coin is gone, so a spawn point can replace it.
+		Play.Run("frames 51");
+		Assert.Null(GameObject.Find("Coin_1"));
 		ParticleEmitter fire = Play.Find("Boat_1/Fire").GetComponent<ParticleEmitter>();
 		Play.Run("send Boat_1 ApplyDamage 1");
 		Assert.Equal("Health: 2", Engine.guiLabels[1]);
