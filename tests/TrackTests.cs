@@ -179,14 +179,14 @@ public class TrackTests
 		Play.Run("frames 20");
 		Assert.True(wake == null);
 		Assert.InRange(Engine.Active<DestroyAfterDelay>().Count(), 16, 24);
-		// Loaded ten seconds into the game, ships do not make up the wakes they missed.
-		Play.Open(0, "frames 500", "click Start_Button", "frames 10");
-		Assert.InRange(Engine.Active<DestroyAfterDelay>().Count(), 4, 12);
 		Assert.True(Play.Find(Player0 + "/Camera").camera.enabled);
 		Rect map = Play.Find("Track_Camera").camera.rect;
 		Assert.Equal(0.5f, map.x, 3);
 		Assert.Equal(0.2f, map.y, 3);
 		Assert.Equal(0.3f, map.width);
+		// Loaded ten seconds into the game, ships do not make up the wakes they missed.
+		Play.Open(0, "frames 500", "click Start_Button", "frames 10");
+		Assert.InRange(Engine.Active<DestroyAfterDelay>().Count(), 4, 12);
 	}
 
 	[Fact]
