@@ -37,7 +37,6 @@ public class AI
 	public virtual void Start (Ship newShip, int player)
 	{
 		save = (Save) GameObject.Find("/_Manager").GetComponent(typeof(Save));
-		string saveString = "";
 		ship = newShip;
 		playerNumber = player;
 		// Path is built from the player number, e.g. player 2 gives

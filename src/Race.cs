@@ -327,7 +327,7 @@ public class Race {
 	public virtual String  GetFormattedLapTime ( String heading , int newPlayer , int newLap  ){
 		float seconds = lapTime[newPlayer,newLap];
 		float min = UnityEngine.Mathf.Floor(seconds/60);
-		float sec = UnityEngine.Mathf.Floor(lapTime[newPlayer,newLap]*100)/100 % 60;
+		float sec = UnityEngine.Mathf.Floor(seconds*100)/100 % 60;
 		if (sec >= 10)
 			return heading + min + ":" + sec;
 		
@@ -335,7 +335,6 @@ public class Race {
 	}
 	
 	public virtual String  GetFormattedRaceTime ( String heading  ){
-		float seconds = raceTime;
 		float min = UnityEngine.Mathf.Floor(raceTime/60);
 		// The value is truncated to hundredths before the remainder by 60, so the minutes and
 		// seconds agree with each other.
