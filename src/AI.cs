@@ -41,7 +41,7 @@ public class AI
 		playerNumber = player;
 		// Path is built from the player number, e.g. player 2 gives
 		// "Player_2/Character_Capsule/AITargetCenter"; Find returns null if that object is absent.
-		AITargetCenter = GameObject.Find("Player_" + player + "/Character_Capsule/AITargetCenter") as GameObject;
+		AITargetCenter = GameObject.Find("Player_" + player + "/Character_Capsule/AITargetCenter");
 		targets.Add(new Vector3(425.0f,4.0f,329.3f));														//1
 		targets.Add(new Vector3(425.1f,4.0f,337.6f));														//2
 		targets.Add(new Vector3(428.6f,4.0f,350.7f));														//3

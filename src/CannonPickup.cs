@@ -26,7 +26,7 @@ public class CannonPickup : MonoBehaviour
 
 	public void Start()
 	{
-		sceneManager = ((Main)GameObject.Find("/_Manager").GetComponent("Main"));
+		sceneManager = (Main)GameObject.Find("/_Manager").GetComponent("Main");
 	}
 
 	public void OnTriggerEnter( Collider other )

@@ -24,7 +24,7 @@ public class Checkpoint : MonoBehaviour
 
 	public void Start()
 	{
-		sceneManager = ((Main)GameObject.Find("/_Manager").GetComponent("Main"));
+		sceneManager = (Main)GameObject.Find("/_Manager").GetComponent("Main");
 	}
 
 	/// <summary>

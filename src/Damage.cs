@@ -18,7 +18,7 @@ public class Damage : MonoBehaviour
 	{
 		// The name is read once at Start. Later renames have no effect.
 		myName = gameObject.name;
-		sceneManager = ((Main)GameObject.Find("/_Manager").GetComponent("Main"));
+		sceneManager = (Main)GameObject.Find("/_Manager").GetComponent("Main");
 	}
 
 	/// <summary>

@@ -14,7 +14,7 @@ public class Main_Menu_NGUI_Buttons : MonoBehaviour
 
 	public void Start()
 	{
-		handler = ((Main_Menu_Handler)GameObject.Find("/_Manager").GetComponent("Main_Menu_Handler"));
+		handler = (Main_Menu_Handler)GameObject.Find("/_Manager").GetComponent("Main_Menu_Handler");
 		// The object's name is the id sent to the handler, so renaming the button changes what is
 		// sent.
 		myName = gameObject.name;

@@ -19,7 +19,7 @@ public class NGUI_Buttons : MonoBehaviour
 
 	public void Start()
 	{
-		handler = ((NGUI_Handler)GameObject.Find("/_Manager").GetComponent("NGUI_Handler"));
+		handler = (NGUI_Handler)GameObject.Find("/_Manager").GetComponent("NGUI_Handler");
 		// The object's name is cached at Start and sent as the button id on every click.
 		myName = gameObject.name;
 	}

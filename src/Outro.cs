@@ -33,7 +33,7 @@ public class Outro
 		{
 			// Scene objects are named from zero, "Lap 0" upwards, while the shown text counts from
 			// "Lap 1".
-			lapTimeLabel[i] = (UILabel) (GameObject.Find("/NGUI/Camera/Anchor/Panel/Outro/Lap " + i)).GetComponent(typeof(UILabel));
+			lapTimeLabel[i] = (UILabel) GameObject.Find("/NGUI/Camera/Anchor/Panel/Outro/Lap " + i).GetComponent(typeof(UILabel));
 			lapTimeTextLabel[i] = (UILabel) GameObject.Find("/NGUI/Camera/Anchor/Panel/Outro/Lap " + i + "_Text").GetComponent(typeof(UILabel));
 		}
 		outroGroup = GameObject.Find("/NGUI/Camera/Anchor/Panel/Outro");

@@ -38,11 +38,11 @@ public class PickupSpawnPoint : MonoBehaviour
 			if( myPickup == null )
 			{
 				// The integer Random.Range excludes its max, so the +1 makes the roll 1 or 2.
-				roll = UnityEngine.Random.Range( rollMin, (rollMax + 1) );
+				roll = UnityEngine.Random.Range( rollMin, rollMax + 1 );
 				if( roll == 1 )
-					myPickup = (GameObject)UnityEngine.Object.Instantiate( prefab, (transform.position + new Vector3( 0, 3, 0 )), Quaternion.identity ); 
+					myPickup = (GameObject)UnityEngine.Object.Instantiate( prefab, transform.position + new Vector3( 0, 3, 0 ), Quaternion.identity ); 
 				else if( roll == 2 )
-					myPickup = (GameObject)UnityEngine.Object.Instantiate( prefab2, (transform.position + new Vector3( 0, 1, 0 )), Quaternion.identity );
+					myPickup = (GameObject)UnityEngine.Object.Instantiate( prefab2, transform.position + new Vector3( 0, 1, 0 ), Quaternion.identity );
 			}			
 		}
 	}

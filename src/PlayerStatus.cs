@@ -32,7 +32,7 @@ public class PlayerStatus : MonoBehaviour
 	{
 		// Integer division runs after Inspector values apply. A health of 3 gives 1, 5 gives 2,
 		// and 1 gives 0.
-		halfHealth = (health / 2); 
+		halfHealth = health / 2;
 	}
 
 	public void OnGUI()

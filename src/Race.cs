@@ -195,32 +195,32 @@ public class Race {
 		leaderLabel = UnityEngine.GameObject.Find("Leader_Label").GetComponent(typeof(UILabel)) as UILabel;
 		
 		//GETTING OBJECTS FOR RUM HUD
-		rumMeter = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/RumMeter") as UnityEngine.GameObject;
+		rumMeter = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/RumMeter");
 		rumMeterWidget = rumMeter.GetComponent(typeof(UIWidget)) as UIWidget;
 		rumMeter.active = false;
-		bottlePlane = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/BottlePlane") as UnityEngine.GameObject;
+		bottlePlane = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/BottlePlane");
 		bottlePlaneWidget = bottlePlane.GetComponent(typeof(UIWidget)) as UIWidget;
 		bottlePlane.active = false;
 		
-		GUIBottle = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/GUIBottle") as UnityEngine.GameObject;
+		GUIBottle = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/GUIBottle");
 		GUIBottle.active = false;
 		
 		//GETTING OBJECTS FOR CANNON HUD
-		cannonPlane = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/CannonPlane") as UnityEngine.GameObject;
+		cannonPlane = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/CannonPlane");
 		cannonPlaneWidget = cannonPlane.GetComponent(typeof(UIWidget)) as UIWidget;
 		cannonPlane.active = false;
 		
-		GUICannon = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/GUICannon") as UnityEngine.GameObject;
+		GUICannon = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/GUICannon");
 		GUICannon.active = false;
 		
-		cannonBall_1 = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/Ammo/Ball_1") as UnityEngine.GameObject;
-		cannonBall_2 = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/Ammo/Ball_2") as UnityEngine.GameObject;
-		cannonBall_3 = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/Ammo/Ball_3") as UnityEngine.GameObject;
+		cannonBall_1 = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/Ammo/Ball_1");
+		cannonBall_2 = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/Ammo/Ball_2");
+		cannonBall_3 = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/Item_GUI/Ammo/Ball_3");
 		cannonBall_1.active = false;
 		cannonBall_2.active = false;
 		cannonBall_3.active = false;
 		
-		hudLabelGroup = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/HUD_Labels") as UnityEngine.GameObject;
+		hudLabelGroup = UnityEngine.GameObject.Find("/NGUI/Camera/Anchor/Panel/HUD_Labels");
 	}
 	
 	public virtual void  GuiExit (){

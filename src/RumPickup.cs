@@ -20,7 +20,7 @@ public class RumPickup : MonoBehaviour
 
 	public void Start()
 	{
-		sceneManager = ((Main)GameObject.Find("/_Manager").GetComponent("Main"));
+		sceneManager = (Main)GameObject.Find("/_Manager").GetComponent("Main");
 	}
 
 	public void OnTriggerEnter( Collider other )

@@ -20,7 +20,7 @@ public class Seek : MonoBehaviour
 
 	public void Update()
 	{
-		var controller = ((CharacterController)GetComponent( typeof( CharacterController ) ));
+		var controller = (CharacterController)GetComponent( typeof( CharacterController ) );
 		RaycastHit hit = new RaycastHit();
 		// It is reset each frame, so the object stays still when no target is in sight.
 		moveDirection = new Vector3( 0, 0, 0 );

@@ -20,7 +20,7 @@ public class Shark : MonoBehaviour
 		if( other.name.Contains( "Ball" ) )
 		{
 			collider.enabled = false;
-			WhirlPool pool = ((WhirlPool)transform.parent.gameObject.GetComponent( typeof( WhirlPool ) ));
+			WhirlPool pool = (WhirlPool)transform.parent.gameObject.GetComponent( typeof( WhirlPool ) );
 			pool.KillThis();
 		}
 		if( other.tag == "Player" )

@@ -66,7 +66,7 @@ public class Ship {
 		gameObject = UnityEngine.GameObject.Find("Player_#/Character_Capsule");
 		transform = gameObject.transform;
 		
-		mainCamera = transform.Find("Camera").gameObject as UnityEngine.GameObject;
+		mainCamera = transform.Find("Camera").gameObject;
 		
 		myController = gameObject.GetComponent("CharacterController") as UnityEngine.CharacterController;
 		
@@ -78,7 +78,7 @@ public class Ship {
 		smokeParticles = gameObject.transform.Find("Particle System").GetComponent(typeof(UnityEngine.ParticleSystem)) as UnityEngine.ParticleSystem;
 		wakeEmitter = gameObject.transform.Find("Wake Emitter").GetComponent(typeof(UnityEngine.ParticleSystem)) as UnityEngine.ParticleSystem;
 		myEmitter = transform.Find("Daze").GetComponent(typeof(UnityEngine.ParticleEmitter)) as UnityEngine.ParticleEmitter;
-		cannonBallPrefab = UnityEngine.GameObject.Find("Player_Cannonball") as UnityEngine.GameObject;
+		cannonBallPrefab = UnityEngine.GameObject.Find("Player_Cannonball");
 		
 		// Renaming the parent frees "Player_#" for the next ship's lookup.
 		transform.parent.gameObject.name = "Player_" + playerNumber;
