@@ -27,10 +27,9 @@ public class MakeWake : MonoBehaviour
 		{
 			var newWake = (GameObject)UnityEngine.Object.Instantiate( wake, transform.position, transform.rotation );
 			// Yaw is turned 180 degrees so the wake faces backwards from the boat.
-			var ea = (newWake.transform.eulerAngles.y + 180);
-			var vect = newWake.transform.eulerAngles;
-			vect.y = ea;
-			newWake.transform.eulerAngles = vect;
+			var angles = newWake.transform.eulerAngles;
+			angles.y += 180;
+			newWake.transform.eulerAngles = angles;
 			// The next wake comes 0.07 s after this one, about 14 wakes per second at most.
 			wakeTimer = Time.time + 0.07f;
 		}

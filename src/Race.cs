@@ -294,9 +294,8 @@ public class Race {
 		}
 		
 		// Scales the meter to 166 units at full rum, so 37.5 of 75 gives 83.
-		float rumScaleY = players[0].rum[0] / players[0].rum[1]*166;
 		UnityEngine.Vector3 rumScale = rumMeter.transform.localScale;
-		rumScale.y = rumScaleY;
+		rumScale.y = players[0].rum[0] / players[0].rum[1]*166;
 		rumMeter.transform.localScale = rumScale;
 	}
 	

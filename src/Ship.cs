@@ -198,11 +198,9 @@ public class Ship {
 	}
 	
 	public virtual void  ProcessMotion ( int speedType , int smoothSpeed  ){
-		float speedMultiplier;
-		
 		// Lower-placed ships go faster: rank 4 gives 1.28 and rank 1 gives 1.07, then 0.03 per
 		// player number is taken off.
-		speedMultiplier = 1+0.07f*race.GetPlayerRank(playerNumber);
+		float speedMultiplier = 1+0.07f*race.GetPlayerRank(playerNumber);
 		speedMultiplier -= 0.03f*playerNumber;
 		
 		acceleration = UnityEngine.Mathf.MoveTowards(acceleration,speed[speedType],UnityEngine.Time.deltaTime*smoothSpeed);
@@ -245,15 +243,13 @@ public class Ship {
 		
 		shipRotation = UnityEngine.Mathf.Clamp(shipRotation,-360,360);
 		
-		float sine = UnityEngine.Mathf.Sin(shipRotation);
 		UnityEngine.Quaternion meshRotation = shipMesh.transform.rotation;
 		// Writes y and w straight into the quaternion, which amounts to a rotation about y by
 		// twice shipRotation radians.
-		meshRotation.y = sine;
+		meshRotation.y = UnityEngine.Mathf.Sin(shipRotation);
 		shipMesh.transform.rotation = meshRotation;
-		float cosin = UnityEngine.Mathf.Cos(shipRotation);
 		UnityEngine.Quaternion newMeshRotation = shipMesh.transform.rotation;
-		newMeshRotation.w = cosin;
+		newMeshRotation.w = UnityEngine.Mathf.Cos(shipRotation);
 		shipMesh.transform.rotation = newMeshRotation;
 	}
 	

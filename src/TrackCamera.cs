@@ -22,15 +22,13 @@ public class TrackCamera : MonoBehaviour
 
 	public void Update()
 	{
-		var v = guiCamera.WorldToViewportPoint( nwCorner.position );
-		var v2 = guiCamera.WorldToViewportPoint( seCorner.position );
-		float x = v.x;
-		float y = v2.y;
+		var nwPoint = guiCamera.WorldToViewportPoint( nwCorner.position );
+		var sePoint = guiCamera.WorldToViewportPoint( seCorner.position );
 		float w = 0.3f;
 		float h = 0.3f;
 		// x comes from the NW corner and y from the SE corner, the lower edge in viewport space.
 		// NW (0.1,0.9) and SE (0.4,0.6) give a 0.3 square at (0.1,0.6).
-		camera.rect = new Rect(  x, y, w, h );
+		camera.rect = new Rect( nwPoint.x, sePoint.y, w, h );
 	}
 
 	public void Main()

@@ -14,11 +14,10 @@ public class WhirlPool : MonoBehaviour
 	public void Update()
 	{
 		// The pool spins 100 degrees per second around Y.
-		var ea = (transform.rotation.eulerAngles.y + (Time.deltaTime * 100));
 		var rot = transform.rotation;
-		var vect = rot.eulerAngles;
-		vect.y = ea;
-		rot.eulerAngles = vect;
+		var angles = rot.eulerAngles;
+		angles.y += Time.deltaTime * 100;
+		rot.eulerAngles = angles;
 		transform.rotation = rot;
 		if( killThis )
 		{
