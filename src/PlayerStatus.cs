@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 // 
@@ -39,9 +38,9 @@ public class PlayerStatus : MonoBehaviour
 	{
 		GUI.skin = guiSkin;
 		// Point display label.
-		GUI.Label( new Rect( pointsPos.x, pointsPos.y, 100, 100 ), RuntimeServices.op_Addition( "Points: ", points.ToString() ) );
+		GUI.Label( new Rect( pointsPos.x, pointsPos.y, 100, 100 ), "Points: " + points.ToString() );
 		// Health display label.
-		GUI.Label( new Rect( healthPos.x, healthPos.y, 100, 100 ), RuntimeServices.op_Addition( "Health: ", health.ToString() ) );
+		GUI.Label( new Rect( healthPos.x, healthPos.y, 100, 100 ), "Health: " + health.ToString() );
 	}
 
 	public void Update()
