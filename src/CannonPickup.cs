@@ -41,9 +41,4 @@ public class CannonPickup : MonoBehaviour
 			UnityEngine.Object.Destroy( gameObject );
 		}
 	}
-
-	public void Main()
-	{
-		
-	}
 }

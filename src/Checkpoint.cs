@@ -45,9 +45,4 @@ public class Checkpoint : MonoBehaviour
 			ship.GetNextLap( checkPointNumber );
 		}
 	}
-
-	public void Main()
-	{
-		
-	}
 }

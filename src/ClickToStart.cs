@@ -16,9 +16,4 @@ public class ClickToStart : MonoBehaviour
 	{
 		Application.LoadLevel( 1 );
 	}
-
-	public void Main()
-	{
-
-	}
 }

@@ -48,9 +48,4 @@ public class Damage : MonoBehaviour
 	{
 		UnityEngine.Object.Destroy( gameObject );
 	}
-
-	public void Main()
-	{
-		
-	}
 }

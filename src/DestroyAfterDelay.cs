@@ -32,9 +32,4 @@ public class DestroyAfterDelay : MonoBehaviour
 			UnityEngine.Object.Destroy( gameObject );
 		}
 	}
-
-	public void Main()
-	{
-		
-	}
 }

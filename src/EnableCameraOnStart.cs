@@ -22,9 +22,4 @@ public class EnableCameraOnStart : MonoBehaviour
 		// same object.
 		gameObject.camera.enabled = true;
 	}
-
-	public void Main()
-	{
-
-	}
 }

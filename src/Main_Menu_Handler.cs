@@ -47,8 +47,4 @@ public class Main_Menu_Handler : MonoBehaviour
 		Application.Quit();
 		Debug.Log("Quit");
 	}
-	
-	void Main()
-	{
-	}
 }

@@ -24,9 +24,4 @@ public class Main_Menu_NGUI_Buttons : MonoBehaviour
 	{
 		handler.Click( myName );
 	}
-
-	public void Main()
-	{
-
-	}
 }

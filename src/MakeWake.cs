@@ -35,9 +35,4 @@ public class MakeWake : MonoBehaviour
 		}
 
 	}
-
-	public void Main()
-	{
-		
-	}
 }

@@ -28,9 +28,4 @@ public class NGUI_Buttons : MonoBehaviour
 	{
 		handler.Click( myName );
 	}
-
-	public void Main()
-	{
-
-	}
 }

@@ -132,8 +132,4 @@ public class NGUI_Handler : MonoBehaviour
 		Application.Quit();
 		Debug.Log("Quit");
 	}
-	
-	void Main()
-	{
-	}
 }

@@ -30,9 +30,4 @@ public class Pickup : MonoBehaviour
 		UnityEngine.Object.Destroy( child2 );
 		UnityEngine.Object.Destroy( gameObject, audio.clip.length );
 	}
-
-	public void Main()
-	{
-		
-	}
 }

@@ -55,9 +55,4 @@ public class PickupSpawnPoint : MonoBehaviour
 		Gizmos.color = new Color( 0.6f, 0.6f, 0, 0.4f );
 		Gizmos.DrawCube( Vector3.zero, Vector3.one );
 	}
-
-	public void Main()
-	{
-		
-	}
 }

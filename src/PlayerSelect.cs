@@ -34,9 +34,4 @@ public class PlayerSelect : MonoBehaviour
 		if( Input.GetKeyDown( KeyCode.Backspace ) )
 			Application.LoadLevel( 0 );
 	}
-
-	public void Main()
-	{
-		
-	}
 }

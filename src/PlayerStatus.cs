@@ -102,9 +102,4 @@ public class PlayerStatus : MonoBehaviour
 	{
 		return health;
 	}
-
-	public void Main()
-	{
-		
-	}
 }

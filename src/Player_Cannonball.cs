@@ -30,9 +30,4 @@ public class Player_Cannonball : MonoBehaviour
 			UnityEngine.Object.Destroy( gameObject );
 		}
 	}
-
-	public void Main()
-	{
-		
-	}
 }

@@ -8,7 +8,4 @@ public class Prefab_Index : MonoBehaviour
 {
 	public GameObject[] shipMesh;
 	public AudioClip[] audioClip;
-	void Main()
-	{
-	}
 }

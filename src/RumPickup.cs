@@ -35,9 +35,4 @@ public class RumPickup : MonoBehaviour
 			UnityEngine.Object.Destroy( gameObject );
 		}
 	}
-
-	public void Main()
-	{
-		
-	}
 }

@@ -11,9 +11,4 @@ public class Save : MonoBehaviour
 	{
 
 	}
-
-	public void Main()
-	{
-
-	}
 }

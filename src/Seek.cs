@@ -46,9 +46,4 @@ public class Seek : MonoBehaviour
 		// This moves forward at speed units per second, 5 by default.
 		controller.Move( moveDirection * Time.deltaTime * speed );
 	}
-
-	public void Main()
-	{
-		
-	}
 }

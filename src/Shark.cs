@@ -26,9 +26,4 @@ public class Shark : MonoBehaviour
 		if( other.tag == "Player" )
 			audio.Play();
 	}
-
-	public void Main()
-	{
-		
-	}
 }

@@ -21,8 +21,4 @@ public class TimedObjectDestructor : MonoBehaviour
 		}		
 		DestroyObject (gameObject);
 	}
-	
-	void Main()
-	{
-	}
 }

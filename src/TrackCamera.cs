@@ -30,9 +30,4 @@ public class TrackCamera : MonoBehaviour
 		// NW (0.1,0.9) and SE (0.4,0.6) give a 0.3 square at (0.1,0.6).
 		camera.rect = new Rect( nwPoint.x, sePoint.y, w, h );
 	}
-
-	public void Main()
-	{
-		
-	}
 }

@@ -34,9 +34,4 @@ public class WhirlPool : MonoBehaviour
 	{
 		killThis = true;
 	}
-
-	public void Main()
-	{
-		
-	}
 }
