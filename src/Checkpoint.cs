@@ -18,10 +18,6 @@ public class Checkpoint : MonoBehaviour
 
 	private Main sceneManager;
 
-	public Checkpoint()
-	{
-	}
-
 	public void Start()
 	{
 		sceneManager = (Main)GameObject.Find("/_Manager").GetComponent("Main");

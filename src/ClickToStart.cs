@@ -4,11 +4,6 @@ using UnityEngine;
 [System.Serializable]
 public class ClickToStart : MonoBehaviour
 {
-	public ClickToStart()
-	{
-
-	}
-
 	/// <summary>
 	/// NGUI sends OnClick to this object. This loads the scene at build index 1.
 	/// </summary>

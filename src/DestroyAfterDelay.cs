@@ -13,11 +13,6 @@ public class DestroyAfterDelay : MonoBehaviour
 {
 	private float destroyTimer;
 
-	public DestroyAfterDelay()
-	{
-
-	}
-
 	public void Start()
 	{
 		// The deadline is fixed at Start. An object spawned at time 10.0 is destroyed on the first

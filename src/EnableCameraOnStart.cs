@@ -11,11 +11,6 @@ using UnityEngine;
 [System.Serializable]
 public class EnableCameraOnStart : MonoBehaviour
 {
-	public EnableCameraOnStart()
-	{
-
-	}
-
 	public void Start()
 	{
 		// The camera stays disabled in the scene until here. This needs a Camera component on the

@@ -7,11 +7,6 @@ public class Main_Menu_NGUI_Buttons : MonoBehaviour
 	private Main_Menu_Handler handler;
 	private string myName;
 
-	public Main_Menu_NGUI_Buttons()
-	{
-
-	}
-
 	public void Start()
 	{
 		handler = (Main_Menu_Handler)GameObject.Find("/_Manager").GetComponent("Main_Menu_Handler");

@@ -12,11 +12,6 @@ public class NGUI_Buttons : MonoBehaviour
 	private NGUI_Handler handler;
 	private string myName;
 
-	public NGUI_Buttons()
-	{
-
-	}
-
 	public void Start()
 	{
 		handler = (NGUI_Handler)GameObject.Find("/_Manager").GetComponent("NGUI_Handler");

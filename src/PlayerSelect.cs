@@ -9,11 +9,6 @@ public class PlayerSelect : MonoBehaviour
 	public GameObject player1;
 	public GameObject camera2;
 
-	public PlayerSelect()
-	{
-
-	}
-
 	public void Update()
 	{
 		// Return removes player 2 and gives camera 1 the whole screen. Backslash does the same for

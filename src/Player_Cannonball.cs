@@ -10,11 +10,6 @@ public class Player_Cannonball : MonoBehaviour
 {
 	public AudioClip boom;
 
-	public Player_Cannonball()
-	{
-
-	}
-
 	public void FixedUpdate()
 	{
 		// Velocity is reset every physics step to 100 units per second along forward. Gravity and

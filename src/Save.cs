@@ -7,8 +7,4 @@ using UnityEngine;
 [System.Serializable]
 public class Save : MonoBehaviour
 {
-	public Save()
-	{
-
-	}
 }

@@ -8,11 +8,6 @@ using UnityEngine;
 [System.Serializable]
 public class Shark : MonoBehaviour
 {
-	public Shark()
-	{
-
-	}
-
 	public void OnTriggerEnter( Collider other )
 	{
 		// The collider is turned off first so later balls do not trigger again. This needs a

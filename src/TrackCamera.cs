@@ -15,11 +15,6 @@ public class TrackCamera : MonoBehaviour
 	public Transform seCorner;
 	public Camera guiCamera;
 
-	public TrackCamera()
-	{
-
-	}
-
 	public void Update()
 	{
 		var nwPoint = guiCamera.WorldToViewportPoint( nwCorner.position );

@@ -6,11 +6,6 @@ public class WhirlPool : MonoBehaviour
 {
 	private bool killThis;
 
-	public WhirlPool()
-	{
-
-	}
-
 	public void Update()
 	{
 		// The pool spins 100 degrees per second around Y.
