@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class Main_Menu_Handler : MonoBehaviour
 {
-	private MainMenu main;
+	private MainMenu mainMenu;
 	
 	public void Start()
 	{
-		main = new MainMenu();
-		main.Start();
+		mainMenu = new MainMenu();
+		mainMenu.Start();
 	}
 	
 	public void Update()
@@ -29,10 +29,10 @@ public class Main_Menu_Handler : MonoBehaviour
 			ExitGame();
 		}
 		else if (buttonName == "About_Button"){
-			main.OpenAboutMenu(true);
+			mainMenu.OpenAboutMenu(true);
 		}
 		else if (buttonName == "About_No"){
-			main.OpenAboutMenu(false);
+			mainMenu.OpenAboutMenu(false);
 		}
 	}
 	

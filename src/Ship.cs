@@ -298,9 +298,9 @@ public class Ship {
 	}
 	
 	// Add spare cannonballs to the players cannon
-	public virtual void  SetCannonBalls ( int cost  ){
+	public virtual void  SetCannonBalls ( int amount  ){
 		if (item == Ship.Inventory.Cannon)
-			cannonBalls[0] = UnityEngine.Mathf.Clamp(cannonBalls[0]+cost,0,cannonBalls[1]);
+			cannonBalls[0] = UnityEngine.Mathf.Clamp(cannonBalls[0]+amount,0,cannonBalls[1]);
 		
 		if (playerNumber != 0)
 			return;
@@ -337,9 +337,9 @@ public class Ship {
 		race.RumChangeColor();
 	}
 	
-	public virtual void  GetRum ( float cost  ){
+	public virtual void  GetRum ( float amount  ){
 		if (item == Ship.Inventory.Rum)
-			rum[0] = UnityEngine.Mathf.Clamp(rum[0]+cost,0,rum[1]);
+			rum[0] = UnityEngine.Mathf.Clamp(rum[0]+amount,0,rum[1]);
 		
 		if (playerNumber != 0)
 			return;
@@ -397,9 +397,9 @@ public class Ship {
 		audioSource.Play();
 	}
 	
-	public virtual void  NextLap ( bool step  ){
+	public virtual void  NextLap ( bool newPrimaryTarget  ){
 		ai.speedOffset = 1;
-		ai.primaryTarget = step;
+		ai.primaryTarget = newPrimaryTarget;
 		ai.highestTarget = 0;
 	}
 	
