@@ -193,11 +193,12 @@ public class AI
 		// Yaw is compared with a 5-degree dead band, and the blend only fires when the direction
 		// changes, so the same animation is not restarted each frame. DeltaAngle measures across the
 		// 0/360 wrap.
-		if (Mathf.DeltaAngle(AITargetCenter.transform.eulerAngles.y, ship.transform.eulerAngles.y) > 5 && ship.animationDirection != -1){
+		float yawGap = Mathf.DeltaAngle(AITargetCenter.transform.eulerAngles.y, ship.transform.eulerAngles.y);
+		if (yawGap > 5 && ship.animationDirection != -1){
 			ship.animationDirection = -1;
 			ship.shipMesh.animation.Blend("left");
 		}
-		else if (Mathf.DeltaAngle(AITargetCenter.transform.eulerAngles.y, ship.transform.eulerAngles.y) < -5 && ship.animationDirection != 1)
+		else if (yawGap < -5 && ship.animationDirection != 1)
 		{
 			ship.animationDirection = 1;
 			ship.shipMesh.animation.Blend("right");

@@ -257,10 +257,11 @@ public class Ship {
 	public virtual void  RotateToMesh (){
 		// The 3-degree band stops the left and right animations from flickering when the headings
 		// nearly match. DeltaAngle measures across the 0/360 wrap.
-		if (!(UnityEngine.Mathf.DeltaAngle(shipMesh.transform.eulerAngles.y,transform.eulerAngles.y) <= 3) && animationDirection != -1) {
+		float yawGap = UnityEngine.Mathf.DeltaAngle(shipMesh.transform.eulerAngles.y,transform.eulerAngles.y);
+		if (!(yawGap <= 3) && animationDirection != -1) {
 			animationDirection = -1;
 			shipMesh.animation.Blend("left");
-		} else if (!(UnityEngine.Mathf.DeltaAngle(shipMesh.transform.eulerAngles.y,transform.eulerAngles.y) >= -3) && animationDirection != 1) {
+		} else if (!(yawGap >= -3) && animationDirection != 1) {
 			animationDirection = 1;
 			shipMesh.animation.Blend("right");
 		}
